@@ -149,11 +149,11 @@ namespace DRAVEVIO.Robotics.Paint.Resources
         }
         
         m_Language = value;
-        // The font is reset and only rebuilt on Windows CE, so on other platforms Font stays null
-        // after any language change.
+        // The font is reset and rebuilt on every platform but Windows CE, so Font holds the
+        // language's font or a fresh control's font after any language change.
         m_Font = null;
         try {
-          if(Environment.OSVersion.Platform == PlatformID.WinCE) {
+          if(Environment.OSVersion.Platform != PlatformID.WinCE) {
             if(m_Language != null) {
               if(m_Language.Font.Length > 0) {
                 float nFontSize = 10;
@@ -180,6 +180,7 @@ namespace DRAVEVIO.Robotics.Paint.Resources
         }
         
         m_Language = value;
+        this.ReloadResources();
       	if(LanguageChanged != null) {
         	LanguageChanged(this, m_Language);
        	}
