@@ -15,7 +15,7 @@ namespace DRAVEVIO.Robotics.Paint.Logging
 
     public static void Exception(Exception ex)
     {
-      Msg(Severity.Error, ex.ToString());
+      Msg(Severity.Error, ex.GetType().ToString() + ": " + ex.Message);
     }
 
     public static void Msg(Severity severity, string text)
