@@ -25,14 +25,14 @@ namespace DRAVEVIO.Robotics.Paint.Resources.Tests
   public class FolderSource : ResourcesSource
   {
     private string m_strName;
-    private string m_strFolder;
+    private IO.FileServices.FileServices m_FileServices;
     private string[] m_IDs;
     public int LanguageCalls;
 
     public FolderSource(string name, string folder, params string[] ids)
     {
       m_strName = name;
-      m_strFolder = folder;
+      m_FileServices = new IO.FileServices.FileServices(folder);
       m_IDs = ids;
     }
 
@@ -47,8 +47,7 @@ namespace DRAVEVIO.Robotics.Paint.Resources.Tests
 
     public override Stream GetResourceStream(string assembly, Language language)
     {
-      string strFile = Path.Combine(m_strFolder, assembly + "." + language.ID + ".xml");
-      return File.Exists(strFile) ? File.OpenRead(strFile) : null;
+      return m_FileServices.Get(assembly + "." + language.ID + ".xml");
     }
   }
 

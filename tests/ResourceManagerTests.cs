@@ -77,7 +77,7 @@ namespace DRAVEVIO.Robotics.Paint.Resources.Tests
       string strName = Path.GetFileName(m_strFolder);
       string strFile = manager.GetResourceFolder() + strName + ".de.xml";
       Directory.CreateDirectory(manager.GetResourceFolder());
-      File.WriteAllText(strFile, "<Resources><Strings><String ID='s' Text='folder'/></Strings></Resources>");
+      Write(strFile, "<String ID='s' Text='folder'/>");
       try {
         Assert.Equal("own", manager.LoadResources("Own").GetString("s"));
         Assert.Equal("fallback", manager.LoadResources("Fallback").GetString("s"));
