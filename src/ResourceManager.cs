@@ -74,7 +74,6 @@ namespace DRAVEVIO.Robotics.Paint.Resources
       }
       
       List<Language> lstNewLanguages = new List<Language>();
-      lstNewLanguages = new List<Language>();
       // Get the new languages
       lock(m_lstResourceSources) {
         IList<Language> lstResSourLang;
@@ -179,7 +178,6 @@ namespace DRAVEVIO.Robotics.Paint.Resources
           Log.Exception(ex);
         }
         
-        m_Language = value;
         this.ReloadResources();
       	if(LanguageChanged != null) {
         	LanguageChanged(this, m_Language);
@@ -212,7 +210,6 @@ namespace DRAVEVIO.Robotics.Paint.Resources
       m_lstBitmaps = new List<Resource<Bitmap>>();
       m_Language = null;
       m_lstResourceEntries = new List<ResourceEntry>();
-      Control temp = new Control();
       m_DefaultFont = new Font("Tahoma", 10, FontStyle.Regular);
       m_Font = new Font("Tahoma", 10, FontStyle.Regular);
     }
@@ -240,7 +237,6 @@ namespace DRAVEVIO.Robotics.Paint.Resources
     public Resources LoadResources(string filename)
     {
       Resources rsDummy;
-      string strFile;
       
       try
       {
@@ -252,14 +248,13 @@ namespace DRAVEVIO.Robotics.Paint.Resources
 
         // Entries are keyed by this name exactly as given; a name equal to an assembly-derived key
         // shares that entry.
-        strFile = filename;
         foreach(ResourceEntry re in m_lstResourceEntries)
         {
-          if(re.ConsumingAssembly == strFile)
+          if(re.ConsumingAssembly == filename)
             return re.Resources;
         }
 
-        ResourceEntry reDummy = new ResourceEntry(this, strFile);
+        ResourceEntry reDummy = new ResourceEntry(this, filename);
         m_lstResourceEntries.Add(reDummy);
         rsDummy = reDummy.Resources;
       }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Reflection;
 using System.IO;
 
 using DRAVEVIO.Robotics.Paint.IO.FileServices;
@@ -11,10 +10,6 @@ namespace DRAVEVIO.Robotics.Paint.Resources.Sources
     private DRAVEVIO.Robotics.Paint.IO.FileServices.FileServices m_FileServices;
     public FileServices(DRAVEVIO.Robotics.Paint.IO.FileServices.FileServices fileServices)
     {
-		  string strResourceFolder = Assembly.GetExecutingAssembly().ManifestModule.FullyQualifiedName;
-
-		  strResourceFolder = Path.GetDirectoryName(strResourceFolder);
-		  
 		  m_FileServices = fileServices;
     }
     
