@@ -285,7 +285,7 @@ namespace DRAVEVIO.Robotics.Paint.Resources
         if(type == null)
           return null;
         
-        strAssembly = type.Assembly.ManifestModule.Name.ToString();
+        strAssembly = type.Assembly.ManifestModule.Name;
         // Drops the extension: "Paint.Forms.dll" becomes "Paint.Forms". A name with no dot gives
         // LastIndexOf -1 and Substring throws, which ends in the catch and returns null.
         strAssembly = strAssembly.Substring(0,strAssembly.LastIndexOf('.'));
@@ -327,7 +327,7 @@ namespace DRAVEVIO.Robotics.Paint.Resources
         if(consumerObject == null)
           return null;
 
-        strAssembly = consumerObject.GetType().Assembly.ManifestModule.Name.ToString();
+        strAssembly = consumerObject.GetType().Assembly.ManifestModule.Name;
         strAssembly = strAssembly.Substring(0,strAssembly.LastIndexOf('.'));
 
         foreach(ResourceEntry re in m_lstResourceEntries)
@@ -523,7 +523,7 @@ namespace DRAVEVIO.Robotics.Paint.Resources
                 obj.Font = m_ResourceManager.Font;
               }
               
-              this.InitControl((Control)obj, xmlElementSubControl);
+              this.InitControl(obj, xmlElementSubControl);
             }
           }
           catch(NotSupportedException)
@@ -554,7 +554,7 @@ namespace DRAVEVIO.Robotics.Paint.Resources
                 obj.Width = Int32.Parse(xmlElementSubControl.Attributes["Width"].Value);
               if(xmlElementSubControl.HasAttribute("Height"))
                 obj.Height = Int32.Parse(xmlElementSubControl.Attributes["Height"].Value);
-              this.InitControl((Control)obj, xmlElementSubControl);
+              this.InitControl(obj, xmlElementSubControl);
             }
           }
           catch(Exception ex)
