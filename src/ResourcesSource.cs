@@ -11,6 +11,6 @@ namespace DRAVEVIO.Robotics.Paint.Resources
   {
     public abstract IList<Language> GetLanguages();
     
-    public abstract Stream GetResourceStream(string assemlby, Language language);
+    public abstract Stream GetResourceStream(string assembly, Language language);
   }
 }

@@ -24,10 +24,10 @@ namespace DRAVEVIO.Robotics.Paint.Resources.Sources
       return lstLanguages.AsReadOnly();
     }
     
-    public override Stream GetResourceStream(string assemlby, Language language)
+    public override Stream GetResourceStream(string assembly, Language language)
     {
       // The file name is "<assembly>.<language id>.xml", e.g. "Paint.Forms.en.xml".
-      return m_FileServices.Get(assemlby + "." + language.ID + ".xml");
+      return m_FileServices.Get(assembly + "." + language.ID + ".xml");
     }
   }
 }
