@@ -157,11 +157,11 @@ namespace DRAVEVIO.Robotics.Paint.Resources
               if(m_Language.Font.Length > 0) {
                 float nFontSize = 10;
                 InstalledFontCollection ifc= new InstalledFontCollection();		
-                foreach(FontFamily I in ifc.Families) {
+                foreach(FontFamily ff in ifc.Families) {
                   // No break, so if several installed families match, the last one wins; size is
                   // fixed at 10.
-                  if(I.Name.Equals(m_Language.Font, StringComparison.OrdinalIgnoreCase)) {
-                    m_Font = new Font(I, nFontSize, FontStyle.Regular);
+                  if(ff.Name.Equals(m_Language.Font, StringComparison.OrdinalIgnoreCase)) {
+                    m_Font = new Font(ff, nFontSize, FontStyle.Regular);
                   }
                 }
               }
@@ -236,7 +236,7 @@ namespace DRAVEVIO.Robotics.Paint.Resources
     /// <returns>Resource file object or Null in case of error</returns>
     public Resources LoadResources(string filename)
     {
-      Resources rsDummy;
+      Resources rsNew;
       
       try
       {
@@ -254,9 +254,9 @@ namespace DRAVEVIO.Robotics.Paint.Resources
             return re.Resources;
         }
 
-        ResourceEntry reDummy = new ResourceEntry(this, filename);
-        m_lstResourceEntries.Add(reDummy);
-        rsDummy = reDummy.Resources;
+        ResourceEntry reNew = new ResourceEntry(this, filename);
+        m_lstResourceEntries.Add(reNew);
+        rsNew = reNew.Resources;
       }
       catch
       {
@@ -264,7 +264,7 @@ namespace DRAVEVIO.Robotics.Paint.Resources
         return null;
       }
 
-      return rsDummy;
+      return rsNew;
     }
 
     /// <summary>
@@ -274,7 +274,7 @@ namespace DRAVEVIO.Robotics.Paint.Resources
     /// <returns>Resource file object or Null in case of error</returns>
     public Resources LoadResources(Type type)
     {
-      Resources rsDummy;
+      Resources rsNew;
       string strAssembly;
       
       try
@@ -296,9 +296,9 @@ namespace DRAVEVIO.Robotics.Paint.Resources
             return re.Resources;
         }
 
-        ResourceEntry reDummy = new ResourceEntry(this, strAssembly);
-        m_lstResourceEntries.Add(reDummy);
-        rsDummy = reDummy.Resources;
+        ResourceEntry reNew = new ResourceEntry(this, strAssembly);
+        m_lstResourceEntries.Add(reNew);
+        rsNew = reNew.Resources;
       }
       catch
       {
@@ -306,7 +306,7 @@ namespace DRAVEVIO.Robotics.Paint.Resources
         return null;
       }
 
-      return rsDummy;
+      return rsNew;
     }
 
     /// <summary>
@@ -316,7 +316,7 @@ namespace DRAVEVIO.Robotics.Paint.Resources
     /// <returns>Resource file object or Null in case of error</returns>
     public Resources LoadResources(object consumerObject)
     {
-      Resources rsDummy;
+      Resources rsNew;
       string strAssembly;
       
       try
@@ -336,9 +336,9 @@ namespace DRAVEVIO.Robotics.Paint.Resources
             return re.Resources;
         }
 
-        ResourceEntry reDummy = new ResourceEntry(this, strAssembly);
-        m_lstResourceEntries.Add(reDummy);
-        rsDummy = reDummy.Resources;
+        ResourceEntry reNew = new ResourceEntry(this, strAssembly);
+        m_lstResourceEntries.Add(reNew);
+        rsNew = reNew.Resources;
       }
       catch
       {
@@ -346,7 +346,7 @@ namespace DRAVEVIO.Robotics.Paint.Resources
         return null;
       }
 
-      return rsDummy;
+      return rsNew;
     }
     
     public IList<Language> Languages
