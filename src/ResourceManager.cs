@@ -430,7 +430,7 @@ namespace DRAVEVIO.Robotics.Paint.Resources
           }
           str.Close();
         } else {
-          Log.Msg(Log.Severity.Info, base.GetType().ToString() +
+          Log.Msg(Log.Severity.Info, this.GetType().ToString() +
             "::LoadResources(): Language file for '" + m_strAssembly + "' doesn't exsist");
         
           // Throws if no source was ever added, because the fallback is then null.
@@ -438,7 +438,7 @@ namespace DRAVEVIO.Robotics.Paint.Resources
             if(str2 != null) {
               m_xmlResources.Load(str2);
             } else {
-              Log.Msg(Log.Severity.Info, base.GetType().ToString() +
+              Log.Msg(Log.Severity.Info, this.GetType().ToString() +
                 "::LoadResources(): Language file for '" + m_strAssembly + 
                 "' doesn't exsist in default source");
               
