@@ -20,19 +20,18 @@ namespace DRAVEVIO.Robotics.Paint.Resources.Tests
   }
 
   /// <summary>
-  /// A source as a caller writes one: the given languages, each file "<assembly>.<id>.xml" in a folder.
+  /// The file-services source with the given languages, each file "<assembly>.<id>.xml" in a folder.
   /// </summary>
-  public class FolderSource : ResourcesSource
+  public class FolderSource : Sources.FileServices
   {
     private string m_strName;
-    private IO.FileServices.FileServices m_FileServices;
     private string[] m_IDs;
     public int LanguageCalls;
 
     public FolderSource(string name, string folder, params string[] ids)
+      : base(new IO.FileServices.FileServices(folder))
     {
       m_strName = name;
-      m_FileServices = new IO.FileServices.FileServices(folder);
       m_IDs = ids;
     }
 
@@ -43,11 +42,6 @@ namespace DRAVEVIO.Robotics.Paint.Resources.Tests
       foreach(string id in m_IDs)
         lstLanguages.Add(new Language(this, id, m_strName + ":" + id, "", ""));
       return lstLanguages;
-    }
-
-    public override Stream GetResourceStream(string assembly, Language language)
-    {
-      return m_FileServices.Get(assembly + "." + language.ID + ".xml");
     }
   }
 
